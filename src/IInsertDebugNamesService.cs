@@ -1,0 +1,15 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace SyvoRix.VS10X.InsertDebugNames
+{
+	/// <summary>
+	/// COM-visible identity of the service contract; changing the GUID breaks any lookup that uses
+	/// it.
+	/// </summary>
+	[Guid("B9E85168-F6AD-459F-91A5-33BBF870F8E1")]
+	public interface IInsertDebugNamesService
+	{
+		void ShowOptions();
+	}
+}

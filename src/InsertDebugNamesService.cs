@@ -1,0 +1,14 @@
+namespace SyvoRix.VS10X.InsertDebugNames
+{
+	public class InsertDebugNamesService : IInsertDebugNamesService
+	{
+		/// <summary>
+		/// Blocks the caller until the dialog closes.
+		/// </summary>
+		public void ShowOptions()
+		{
+			var f = new FInfo();
+			f.ShowDialog();
+		}
+	}
+}
