@@ -12,4 +12,12 @@ namespace SyvoRix.VS10X.InsertDebugNames
 	{
 		void ShowOptions();
 	}
+
+	/// <summary>
+	/// Identity type under which the package registers the service (ProvideService, AddService).
+	/// </summary>
+	[Guid("DF717F0B-2FA1-4410-AA13-A01069BC94F6")]
+	public interface SID_InsertDebugNamesService
+	{
+	}
 }
