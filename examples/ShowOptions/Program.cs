@@ -1,0 +1,19 @@
+using System;
+using SyvoRix.VS10X.InsertDebugNames;
+
+namespace ShowOptions
+{
+  /// <summary>
+  /// Does the caller's part of the info dialog job: Visual Studio sites the package, which
+  /// registers the service; a caller then asks for it and calls ShowOptions.
+  /// </summary>
+  static class Program
+  {
+    [STAThread]
+    static void Main()
+    {
+      IInsertDebugNamesService service = new InsertDebugNamesService();
+      service.ShowOptions();
+    }
+  }
+}
