@@ -707,15 +707,14 @@ namespace SyvoRix.VS10X.InsertDebugNames
 					}
 
 					var adornmentLeft = caretCharacterBounds.Left;
-					// Keeps the list inside the viewport horizontally; ViewportWidth is compared
-					// as if ViewportLeft were zero.
+					// Keeps the list inside the viewport horizontally.
 					if(adornmentLeft < _textView.ViewportLeft)
 					{
 						adornmentLeft = _textView.ViewportLeft;
 					}
-					else if(adornmentLeft + popupWidth > _textView.ViewportWidth)
+					else if(adornmentLeft + popupWidth > _textView.ViewportRight)
 					{
-						adornmentLeft = _textView.ViewportWidth - popupWidth;
+						adornmentLeft = _textView.ViewportRight - popupWidth;
 					}
 
 					Canvas.SetTop(_adornment, adornmentTop);
