@@ -7,8 +7,8 @@ namespace SyvoRix.VS10X.InsertDebugNames
 		/// </summary>
 		public void ShowOptions()
 		{
-			var f = new FInfo();
-			f.ShowDialog();
+			using(var f = new FInfo())
+				f.ShowDialog();
 		}
 	}
 }

@@ -35,7 +35,6 @@ namespace SyvoRix.VS10X.InsertDebugNames
       catch (Exception ex)
       {
         Xout.LogExc(ex);
-        base.PreviewKeyDown(args);
       }
       base.PreviewKeyDown(args);
 

@@ -312,6 +312,7 @@ namespace SyvoRix.VS10X.InsertDebugNames
 						// Parent is told first so the sink leaves the list even if the cleanup
 						// below throws.
 						OnClosed(); //Notify parent
+						_timerKeyProcessorFinder.Dispose();
 
 						_RemoveCommandFilter();
 						_DisconnectAllEvents();
