@@ -24,11 +24,11 @@ namespace SyvoRix.VS10X.InsertDebugNames
     }
 
     private IContainer components;
-    private GroupBox grpgroupBox2;
+    private GroupBox grpPicture;
     private PictureBox pictureBox1;
     private Button btnCancel;
-    private Label lbllabel1;
-    private GroupBox grpgroupBox1;
+    private Label lblInfo;
+    private GroupBox grpSeparator;
 
     #region Windows Forms Designer generated code
     /// <summary>
@@ -37,24 +37,24 @@ namespace SyvoRix.VS10X.InsertDebugNames
     /// </summary>
     private void InitializeComponent()
     {
-      this.grpgroupBox2 = new System.Windows.Forms.GroupBox();
+      this.grpPicture = new System.Windows.Forms.GroupBox();
       this.pictureBox1 = new System.Windows.Forms.PictureBox();
       this.btnCancel = new System.Windows.Forms.Button();
-      this.lbllabel1 = new System.Windows.Forms.Label();
-      this.grpgroupBox1 = new System.Windows.Forms.GroupBox();
-      this.grpgroupBox2.SuspendLayout();
+      this.lblInfo = new System.Windows.Forms.Label();
+      this.grpSeparator = new System.Windows.Forms.GroupBox();
+      this.grpPicture.SuspendLayout();
       ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
       this.SuspendLayout();
       // 
-      // grpgroupBox2
+      // grpPicture
       // 
-      this.grpgroupBox2.BackColor = System.Drawing.SystemColors.Control;
-      this.grpgroupBox2.Controls.Add(this.pictureBox1);
-      this.grpgroupBox2.Location = new System.Drawing.Point(8, 3);
-      this.grpgroupBox2.Name = "grpgroupBox2";
-      this.grpgroupBox2.Size = new System.Drawing.Size(469, 106);
-      this.grpgroupBox2.TabIndex = 18;
-      this.grpgroupBox2.TabStop = false;
+      this.grpPicture.BackColor = System.Drawing.SystemColors.Control;
+      this.grpPicture.Controls.Add(this.pictureBox1);
+      this.grpPicture.Location = new System.Drawing.Point(8, 3);
+      this.grpPicture.Name = "grpPicture";
+      this.grpPicture.Size = new System.Drawing.Size(469, 106);
+      this.grpPicture.TabIndex = 18;
+      this.grpPicture.TabStop = false;
       // 
       // pictureBox1
       // 
@@ -75,24 +75,24 @@ namespace SyvoRix.VS10X.InsertDebugNames
       this.btnCancel.Text = "Close";
       this.btnCancel.UseVisualStyleBackColor = true;
       // 
-      // lbllabel1
+      // lblInfo
       // 
-      this.lbllabel1.Location = new System.Drawing.Point(5, 117);
-      this.lbllabel1.Name = "lbllabel1";
-      this.lbllabel1.Size = new System.Drawing.Size(472, 44);
-      this.lbllabel1.TabIndex = 19;
-      this.lbllabel1.Text = "When pressing Ctrl+\" inside an editor window (C# or VB) an IntelliSense-like comb" +
+      this.lblInfo.Location = new System.Drawing.Point(5, 117);
+      this.lblInfo.Name = "lblInfo";
+      this.lblInfo.Size = new System.Drawing.Size(472, 44);
+      this.lblInfo.TabIndex = 19;
+      this.lblInfo.Text = "When pressing Ctrl+\" inside an editor window (C# or VB) an IntelliSense-like comb" +
     "obox will be displayed allowing you to insert the current method name as a a st" +
     "ring.";
-      this.lbllabel1.UseMnemonic = false;
+      this.lblInfo.UseMnemonic = false;
       // 
-      // grpgroupBox1
+      // grpSeparator
       // 
-      this.grpgroupBox1.Location = new System.Drawing.Point(-86, 164);
-      this.grpgroupBox1.Name = "grpgroupBox1";
-      this.grpgroupBox1.Size = new System.Drawing.Size(636, 4);
-      this.grpgroupBox1.TabIndex = 15;
-      this.grpgroupBox1.TabStop = false;
+      this.grpSeparator.Location = new System.Drawing.Point(-86, 164);
+      this.grpSeparator.Name = "grpSeparator";
+      this.grpSeparator.Size = new System.Drawing.Size(636, 4);
+      this.grpSeparator.TabIndex = 15;
+      this.grpSeparator.TabStop = false;
       // 
       // FInfo
       // 
@@ -101,9 +101,9 @@ namespace SyvoRix.VS10X.InsertDebugNames
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
       this.CancelButton = this.btnCancel;
       this.ClientSize = new System.Drawing.Size(482, 206);
-      this.Controls.Add(this.lbllabel1);
-      this.Controls.Add(this.grpgroupBox2);
-      this.Controls.Add(this.grpgroupBox1);
+      this.Controls.Add(this.lblInfo);
+      this.Controls.Add(this.grpPicture);
+      this.Controls.Add(this.grpSeparator);
       this.Controls.Add(this.btnCancel);
       this.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
       this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -112,7 +112,7 @@ namespace SyvoRix.VS10X.InsertDebugNames
       this.Name = "FInfo";
       this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
       this.Text = "VS10x Insert Debug Names";
-      this.grpgroupBox2.ResumeLayout(false);
+      this.grpPicture.ResumeLayout(false);
       ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
       this.ResumeLayout(false);
 
