@@ -664,7 +664,7 @@ namespace SyvoRix.VS10X.InsertDebugNames
 
 				private void _HideAdornment()
 				{
-					_Hide_Processor();
+					_SetPopupClosed();
 					_layer.RemoveAdornmentsByTag(_adornmentTag);
 				}
 
@@ -722,7 +722,7 @@ namespace SyvoRix.VS10X.InsertDebugNames
 					Canvas.SetLeft(_adornment, adornmentLeft);
 				}
 
-				private void _Hide_Processor()
+				private void _SetPopupClosed()
 				{
 					_popupOpen = false;
 					_commandFilter.PopupOpen = false;
@@ -737,7 +737,7 @@ namespace SyvoRix.VS10X.InsertDebugNames
 				{
 					try
 					{
-						_Hide_Processor();
+						_SetPopupClosed();
 					}
 					catch(Exception ex)
 					{
